@@ -1,0 +1,7 @@
+namespace OrchardCore.Secrets;
+
+public enum SecretInputSource
+{
+    InPlace,
+    ExternalSecret,
+}

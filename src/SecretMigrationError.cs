@@ -1,0 +1,9 @@
+namespace OrchardCore.Secrets;
+
+public enum SecretMigrationError
+{
+    None,
+    EmptyName,
+    AlreadyExists,
+    Decryption,
+}

@@ -1,0 +1,4 @@
+// Stands in for the host's permission type.
+namespace OrchardCore.Security.Permissions;
+
+public sealed record Permission(string Name);

@@ -1,0 +1,22 @@
+// Stands in for the host that loads the module: it starts the module and plays the signed-in user.
+using System.Security.Claims;
+using Microsoft.AspNetCore.Authentication.Cookies;
+using OrchardCore.Secrets;
+
+var builder = WebApplication.CreateBuilder(args);
+
+builder.Services.AddControllersWithViews().AddViewLocalization();
+builder.Services.AddAuthentication(CookieAuthenticationDefaults.AuthenticationScheme).AddCookie();
+new Startup().ConfigureServices(builder.Services);
+
+var app = builder.Build();
+var permissions = (app.Configuration["Permissions"] ?? "ManageSecrets,ViewSecrets").Split(',', StringSplitOptions.RemoveEmptyEntries);
+
+app.Use((context, next) =>
+{
+    context.User = new ClaimsPrincipal(new ClaimsIdentity(permissions.Select(permission => new Claim("Permission", permission)), "Site"));
+    return next();
+});
+app.MapControllerRoute("areas", "{area:exists}/{controller}/{action=Index}");
+app.MapControllerRoute("default", "{controller=Example}/{action=Index}");
+app.Run();
