@@ -1,5 +1,7 @@
 using System.Text.Json;
 using Microsoft.AspNetCore.DataProtection;
+using Microsoft.AspNetCore.Mvc.ModelBinding;
+using OrchardCore.Secrets.ViewModels;
 
 namespace OrchardCore.Secrets;
 
@@ -22,5 +24,43 @@ public sealed class SecretStore(IWebHostEnvironment environment, IDataProtection
 
         Directory.CreateDirectory(Path.GetDirectoryName(_path));
         File.WriteAllText(_path, JsonSerializer.Serialize(secrets));
+    }
+
+    public SecretInputViewModel BuildViewModel(SecretInput input) => new()
+    {
+        Source = input.SecretName is null ? SecretInputSource.InPlace : SecretInputSource.ExternalSecret,
+        SecretName = input.SecretName,
+        HasValue = input.ProtectedValue is not null,
+    };
+
+    public void Update(SecretInput input, SecretInputViewModel model, string htmlName, ModelStateDictionary modelState)
+    {
+        if (model.Source == SecretInputSource.ExternalSecret)
+        {
+            if (GetSecret(model.SecretName) is null)
+            {
+                modelState.AddModelError($"{htmlName}.{nameof(model.SecretName)}", "Select an existing secret.");
+                return;
+            }
+
+            input.SecretName = model.SecretName;
+            input.ProtectedValue = null;
+        }
+        else if (!string.IsNullOrEmpty(model.Value))
+        {
+            input.ProtectedValue = _protector.Protect(model.Value);
+            input.SecretName = null;
+        }
+        else if (input.ProtectedValue is null)
+        {
+            modelState.AddModelError($"{htmlName}.{nameof(model.Value)}", "Enter a value.");
+        }
+    }
+
+    public string GetValue(SecretInput input)
+    {
+        var protectedValue = input.SecretName is null ? input.ProtectedValue : GetSecret(input.SecretName)?.ProtectedValue;
+
+        return protectedValue is null ? null : _protector.Unprotect(protectedValue);
     }
 }

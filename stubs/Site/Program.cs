@@ -1,4 +1,4 @@
-// Stands in for the host that loads the module: it starts the module and plays the signed-in user.
+// Stands in for the host that loads the module: it starts the module, plays the signed-in user and holds one example feature.
 using System.Security.Claims;
 using Microsoft.AspNetCore.Authentication.Cookies;
 using OrchardCore.Secrets;
@@ -7,6 +7,8 @@ var builder = WebApplication.CreateBuilder(args);
 
 builder.Services.AddControllersWithViews().AddViewLocalization();
 builder.Services.AddAuthentication(CookieAuthenticationDefaults.AuthenticationScheme).AddCookie();
+builder.Services.AddSingleton<ExampleSettings>();
+builder.Services.AddSingleton<ISecretInputSettings>(services => services.GetRequiredService<ExampleSettings>());
 new Startup().ConfigureServices(builder.Services);
 
 var app = builder.Build();

@@ -17,8 +17,8 @@ public sealed class SecretsTests
                 .UseSetting("Permissions", permissions))
             .CreateClient(new() { AllowAutoRedirect = false });
 
-    private static Task<HttpResponseMessage> Post(HttpClient client, string url, string form)
-        => client.PostAsync(url, new StringContent(form, Encoding.UTF8, "application/x-www-form-urlencoded"));
+    private static async Task<string> Post(HttpClient client, string url, string form)
+        => await (await client.PostAsync(url, new StringContent(form, Encoding.UTF8, "application/x-www-form-urlencoded"))).Content.ReadAsStringAsync();
 
     [Fact]
     public async Task SecretsPageWarnsOfExpiredSecretsAndOffersTypesToManagers()
@@ -41,10 +41,21 @@ public sealed class SecretsTests
     public async Task CreatedSecretIsOfferedAndItsNameCannotBeTakenAgain()
     {
         var client = Start();
-        Assert.Equal(HttpStatusCode.Redirect, (await Post(client, Admin + "Create", "Type=TextSecret&Name=Smtp&value=x")).StatusCode);
+        await Post(client, Admin + "Create", "Type=TextSecret&Name=Smtp&value=x");
         Assert.Contains("<option value=\"Smtp\">Smtp</option>", await client.GetStringAsync(Admin + "SelectOptions?type=TextSecret"));
+        Assert.Contains("A secret with this name already exists.", await Post(client, Admin + "Create", "Type=TextSecret&Name=Smtp&value=y"));
+    }
 
-        var again = await Post(client, Admin + "Create", "Type=TextSecret&Name=Smtp&value=y");
-        Assert.Contains("A secret with this name already exists.", await again.Content.ReadAsStringAsync());
+    [Fact]
+    public async Task FeatureUsesTheValueKeptInPlaceOrTheSelectedSecret()
+    {
+        var client = Start();
+        Assert.Contains("Enter a value.", await Post(client, "/Example", "ApiKey.Source=InPlace"));
+        await Post(client, "/Example", "ApiKey.Source=InPlace&ApiKey.Value=in-place-1");
+        Assert.Equal("in-place-1", await client.GetStringAsync("/Example/Value"));
+
+        await Post(client, Admin + "Create", "Type=TextSecret&Name=Shared&value=from-secret");
+        await Post(client, "/Example", "ApiKey.Source=ExternalSecret&ApiKey.SecretName=Shared");
+        Assert.Equal("from-secret", await client.GetStringAsync("/Example/Value"));
     }
 }

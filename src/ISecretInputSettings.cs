@@ -1,0 +1,8 @@
+namespace OrchardCore.Secrets;
+
+public interface ISecretInputSettings
+{
+    IDictionary<string, SecretInput> GetSecretInputs();
+
+    Task SaveAsync();
+}
