@@ -39,7 +39,7 @@ public sealed class SecretStore(IWebHostEnvironment environment, IDataProtection
         {
             if (GetSecret(model.SecretName) is null)
             {
-                modelState.AddModelError($"{htmlName}.{nameof(model.SecretName)}", "Select an existing secret.");
+                modelState.AddModelError(htmlName + ".SecretName", "Select an existing secret.");
                 return;
             }
 
@@ -53,7 +53,7 @@ public sealed class SecretStore(IWebHostEnvironment environment, IDataProtection
         }
         else if (input.ProtectedValue is null)
         {
-            modelState.AddModelError($"{htmlName}.{nameof(model.Value)}", "Enter a value.");
+            modelState.AddModelError(htmlName + ".Value", "Enter a value.");
         }
     }
 

@@ -23,7 +23,7 @@ public sealed class AdminController(SecretStore store, IAuthorizationService aut
         return View(new SecretIndexViewModel
         {
             Secrets = secrets.Skip((page - 1) * PageSize).Take(PageSize).ToList(),
-            Pager = new Pager { Page = page, PageSize = PageSize, TotalItemCount = secrets.Count },
+            Pager = new Pager(page, PageSize, secrets.Count),
             ExpiredCount = secrets.Count(secret => secret.ExpirationDate < now),
             ExpiringCount = secrets.Count(secret => secret.ExpirationDate >= now && secret.ExpirationDate < now.AddDays(30)),
             AvailableTypes = [SecretType.TextSecret],

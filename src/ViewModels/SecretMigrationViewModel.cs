@@ -8,5 +8,5 @@ public sealed class SecretMigrationViewModel
 
     public object Editor { get; set; }
 
-    public IEnumerable<SecretMigrationResult> Results { get; set; } = [];
+    public IEnumerable<SecretMigrationResult> Results { get; set; }
 }

@@ -1,9 +1,8 @@
-// Stands in for the host's view base: shapes made with New, rendered by DisplayAsync as the partial view of their type.
+// Stands in for the host's view base and its shapes.
 using System.Dynamic;
 using Microsoft.AspNetCore.Html;
 using Microsoft.AspNetCore.Mvc.Rendering;
 using Microsoft.AspNetCore.Mvc.ViewFeatures;
-using Microsoft.Extensions.DependencyInjection;
 
 namespace OrchardCore.DisplayManagement.Razor;
 
@@ -13,7 +12,7 @@ public abstract class RazorPage<TModel> : Microsoft.AspNetCore.Mvc.Razor.RazorPa
 
     public Task<IHtmlContent> DisplayAsync(object shape)
     {
-        var html = Context.RequestServices.GetRequiredService<IHtmlHelper>();
+        var html = (IHtmlHelper)Context.RequestServices.GetService(typeof(IHtmlHelper));
         ((IViewContextAware)html).Contextualize(ViewContext);
 
         return html.PartialAsync(shape is Shape named ? named.Type : shape.GetType().Name, shape);

@@ -13,13 +13,12 @@ public sealed class ValidationClassForTagHelper : TagHelper
     [HtmlAttributeName("asp-validation-class-for")]
     public ModelExpression For { get; set; }
 
-    [ViewContext]
-    [HtmlAttributeNotBound]
+    [ViewContext, HtmlAttributeNotBound]
     public ViewContext ViewContext { get; set; }
 
     public override void Process(TagHelperContext context, TagHelperOutput output)
     {
-        if (ViewContext.ViewData.ModelState.TryGetValue(For.Name, out var entry) && entry.Errors.Count > 0)
+        if (ViewContext.ModelState[For.Name]?.Errors.Count > 0)
         {
             output.AddClass("has-validation-error", HtmlEncoder.Default);
         }

@@ -1,4 +1,4 @@
-// Stands in for the host's zones: each zone name with the items shown in it.
+// Stands in for the host's zones, each with the items shown in it.
 namespace OrchardCore.DisplayManagement.Zones;
 
 public interface IZoneHolding

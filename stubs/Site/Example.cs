@@ -1,4 +1,4 @@
-// Stands in for a feature of the host that keeps an API key in its settings, held in memory.
+// Stands in for a feature of the host that keeps an API key in its settings, in memory.
 using Microsoft.AspNetCore.Mvc;
 using OrchardCore.Secrets;
 using OrchardCore.Secrets.ViewModels;
@@ -17,17 +17,16 @@ public sealed class ExampleController(ExampleSettings settings, SecretStore stor
     public IActionResult Index() => View(store.BuildViewModel(settings.ApiKey));
 
     [HttpPost]
-    public async Task<IActionResult> Index(SecretInputViewModel apiKey)
+    public IActionResult Index(SecretInputViewModel apiKey)
     {
         store.Update(settings.ApiKey, apiKey, "ApiKey", ModelState);
-        if (!ModelState.IsValid)
+        if (ModelState.IsValid)
         {
-            apiKey.HasValue = settings.ApiKey.ProtectedValue is not null;
-            return View(apiKey);
+            return RedirectToAction(nameof(Index));
         }
 
-        await settings.SaveAsync();
-        return RedirectToAction(nameof(Index));
+        apiKey.HasValue = settings.ApiKey.ProtectedValue is not null;
+        return View(apiKey);
     }
 
     public IActionResult Value() => Content(store.GetValue(settings.ApiKey));
