@@ -51,4 +51,17 @@ public sealed class SecretsTests
         await Post("/Example", "ApiKey.Source=ExternalSecret&ApiKey.SecretName=Shared");
         Assert.Equal("from-secret", await _client.GetStringAsync("/Example/Value"));
     }
+
+    [Fact]
+    public async Task Migration()
+    {
+        await Post("/Example", "ApiKey.Value=kept-1");
+        await Post(Admin + "Create", "Name=Taken");
+        const string Migration = "/OrchardCore.Secrets/Migration", Move = "migrate=Example.ApiKey&secretNames[Example.ApiKey]=";
+        Assert.Contains("'Taken' already exists", await Post(Migration, Move + "Taken"));
+
+        await Post(Migration, Move + "Moved");
+        Assert.Contains("value=\"Moved\" selected", await _client.GetStringAsync("/Example"));
+        Assert.Equal("kept-1", await _client.GetStringAsync("/Example/Value"));
+    }
 }
