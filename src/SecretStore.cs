@@ -9,21 +9,30 @@ public sealed class SecretStore(IWebHostEnvironment environment, IDataProtection
 {
     private readonly string _path = Path.Combine(environment.ContentRootPath, "App_Data", "secrets.json");
     private readonly IDataProtector _protector = dataProtectionProvider.CreateProtector("OrchardCore.Secrets");
+    private readonly Lock _lock = new();
 
     public string Name => "Local";
 
     public IReadOnlyList<Secret> GetSecrets()
-        => File.Exists(_path) ? JsonSerializer.Deserialize<List<Secret>>(File.ReadAllText(_path)).OrderBy(secret => secret.Name).ToList() : [];
+    {
+        lock (_lock)
+        {
+            return File.Exists(_path) ? JsonSerializer.Deserialize<List<Secret>>(File.ReadAllText(_path)).OrderBy(secret => secret.Name).ToList() : [];
+        }
+    }
 
     public Secret GetSecret(string name) => GetSecrets().FirstOrDefault(secret => secret.Name == name);
 
     public void Save(Secret secret, string value)
     {
         secret.ProtectedValue = _protector.Protect(value);
-        var secrets = GetSecrets().Where(other => other.Name != secret.Name).Append(secret);
+        lock (_lock)
+        {
+            var secrets = GetSecrets().Where(other => other.Name != secret.Name).Append(secret);
 
-        Directory.CreateDirectory(Path.GetDirectoryName(_path));
-        File.WriteAllText(_path, JsonSerializer.Serialize(secrets));
+            Directory.CreateDirectory(Path.GetDirectoryName(_path));
+            File.WriteAllText(_path, JsonSerializer.Serialize(secrets));
+        }
     }
 
     public SecretInputViewModel BuildViewModel(SecretInput input) => new()
